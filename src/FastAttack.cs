@@ -1,0 +1,96 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Same timeline as DamageUp, but the icon fades and grows between 1.2 s and 2 s, and a buff is
+/// attached to every Tower not tagged Avatar.
+/// </summary>
+public class FastAttack : MonoBehaviour
+{
+	public GameObject BuffPrefab;
+	
+	private Transform Bar;
+	private Transform Pad;
+	private Transform Logo;
+	private float Timer = 0;
+	internal float LiveTime;
+	
+	private bool Rotate = true;
+	
+	void Start ()
+	{
+		Bar = transform.FindChild("Bar");
+		Pad = transform.FindChild("Pad");
+		Logo = transform.FindChild("Logo");
+		
+		Pad.localScale = Vector3.zero;
+		Logo.localScale = Vector3.zero;
+	}
+	
+	void Update ()
+	{
+		Timer += Time.deltaTime;
+		
+		if (Timer <= 0.7)
+		{
+			// 横向移动状态栏
+			float rate = Timer / 0.7f;
+			tk2dSlicedSprite sprite = Bar.GetComponent<tk2dSlicedSprite>();
+			sprite.dimensions = new Vector2(Define.ScreenX * rate, sprite.dimensions.y);
+		}
+		else if (Timer > 0.7f && Timer <= 1.4f)
+		{
+			Bar.position = new Vector3(Define.ScreenX, Bar.position.y, Bar.position.z);
+			if (Rotate)
+			{
+				Bar.Rotate(180, 0, 180);
+				Rotate = false;
+			}
+			
+			float rate = (1.4f - Timer) / 0.7f;
+			tk2dSlicedSprite sprite = Bar.GetComponent<tk2dSlicedSprite>();
+			sprite.dimensions = new Vector2(Define.ScreenX * rate, sprite.dimensions.y);
+		}
+		else if (Timer > 1.4f)
+		{
+			Bar.gameObject.SetActive(false);
+		}
+		
+		if (Timer > 0.6f && Timer <= 1.2f)
+		{
+			// 生成技能标志
+			float rate = (Timer - 0.6f) / 0.6f;
+			Pad.localScale = new Vector3(rate, rate, 1);
+			Logo.localScale = new Vector3(rate, rate, 1);
+		}
+		else if (Timer > 1.2f && Timer <= 2)
+		{
+			// 销毁技能标志
+			float rate = (Timer - 1.2f) / 0.8f;
+			Pad.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1 - rate);
+			Logo.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1 - rate);
+			Pad.localScale = new Vector3(1 + rate, 1 + rate, 1);
+		}
+		else if (Timer > 2)
+		{
+			Tower[] AllTower = FindObjectsOfType<Tower>();
+			foreach (Tower eachTower in AllTower)
+			{
+				// Towers tagged Avatar are left out of this buff.
+				if (eachTower.tag == "Avatar")
+				{
+					continue;
+				}
+				GameObject go = Instantiate(BuffPrefab) as GameObject;
+				go.GetComponent<Buff>().LiveTime = LiveTime;
+				// Placed at the debuff depth, not the buff depth used by DamageUp.
+				Vector3 V3 = new Vector3(BuffPrefab.transform.position.x, BuffPrefab.transform.position.y, Define.DebuffFloatZ);
+				Transform T = go.transform;
+				T.parent = eachTower.transform;
+				T.localPosition = V3;
+				
+			}
+			Destroy(this.gameObject);
+		}
+	}
+}
