@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using UnityEngine;
+using Gameplay;
 
 /// <summary>
 /// Per-skill-level values; CaiDao uses them as buff durations.
@@ -30,6 +31,7 @@ public class Avatar : Tower {
     Moving,
     StandingBy,
     Attacking,
+    Dead,
   }
 
   public string[] StandbyAni = new string[4];

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Gameplay;
-using Gameplay.Interface;
-using Gameplay.Constants;
 
 /// <summary>
 /// Character pad for the two avatars: shows one avatar's stats and skills, and Play makes the shown

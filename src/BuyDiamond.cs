@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Gameplay;
-using Gameplay.Interface;
 
 /// <summary>
 /// Diamond shop. It lists four goods and adds the diamonds once the payment dialog reports them

@@ -9,6 +9,8 @@ public enum EAvatar
     TangTang = 0,
     /// <summary> 菜刀 </summary>
     CaiDao,
+    /// <summary> 英雄个数 </summary>
+    End,
 }
 
 /// <summary> 关卡奖励 </summary>
@@ -33,6 +35,7 @@ public enum DailyRewardType
     FastAttack = 2,
     StopEnemy = 3,
     DamageUp = 4,
+    Unknown,
 }
 
 /// <summary>

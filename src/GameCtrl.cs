@@ -324,7 +324,7 @@ public class GameCtrl : MonoBehaviour
 		LastPoint = point;
 		MovingAvatar = avatarTarget.GetComponent<Avatar>();
 		// A dead hero cannot be dragged, and MovingAvatar is cleared so a later drop does nothing.
-		if (MovingAvatar.Status == Avatar.TowerStatus.Dead)
+		if (MovingAvatar.Status == Avatar.AvatarStatus.Dead)
 		{
 			MovingAvatar = null;
 			return false;

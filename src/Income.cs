@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Gameplay;
 
 public class Income : MonoBehaviour
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Gameplay;
 using System.Collections;
 
 /// <summary>

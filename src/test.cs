@@ -1,5 +1,4 @@
 using UnityEngine;
-using SampleClassLibrary;
 using System.Xml.Serialization;
 /// <summary>
 /// Plain int fields start at zero and are never range-checked, so negatives pass.
