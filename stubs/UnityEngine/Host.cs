@@ -31,11 +31,12 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Roots { get { return Runtime.Roots.ToArray(); } }
 
-        public static void Frame()
+        /// <summary>Runs one frame; input, such as a UI click, comes after the behaviours' LateUpdate.</summary>
+        public static void Frame(Action input = null)
         {
             Time.Advance();
             Input.BeginFrame();
-            Runtime.Frame();
+            Runtime.Frame(input);
         }
 
         public static void Run(float seconds)

@@ -89,7 +89,7 @@ namespace UnityEngine
             return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
         }
 
-        internal static void Frame()
+        internal static void Frame(Action input)
         {
             List<MonoBehaviour> running = Running();
             foreach (MonoBehaviour b in running)
@@ -97,6 +97,7 @@ namespace UnityEngine
             Triggers();
             foreach (MonoBehaviour b in running) if (b.started && Runs(b)) Call(b, "Update");
             foreach (MonoBehaviour b in running) if (b.started && Runs(b)) Call(b, "LateUpdate");
+            if (input != null) input();
             EndOfFrame();
         }
 
