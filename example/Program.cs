@@ -18,22 +18,35 @@ public static class Program
             if (args[i] == "--prefs" && i + 1 < args.Length) PlayerPrefs.Folder = args[++i];
             else if (args[i] == "--android") Application.platform = RuntimePlatform.Android;
         }
-        Host.SceneLoaded = name => { Console.WriteLine("scene " + name); loaded = true; };
-        Scenes.Register();
+        Init(name => Console.WriteLine("scene " + name));
         Host.LoadScene("Start");
         Settle();
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
             if (line.Trim() == "quit") break;
-            try { Console.Write(Command(line)); }
+            try { Console.Write(Run(line)); }
             catch (Exception e) { Console.WriteLine("error: " + e.Message); }
-            Settle();
         }
         return 0;
     }
 
     static bool loaded;
+
+    /// <summary>Registers the scenes and builds the prefabs; each scene load is told to onScene.</summary>
+    public static void Init(Action<string> onScene)
+    {
+        Host.SceneLoaded = name => { loaded = true; onScene(name); };
+        Scenes.Register();
+    }
+
+    /// <summary>Runs one typed command, then lets a scene that it loaded start.</summary>
+    public static string Run(string line)
+    {
+        string said = Command(line);
+        Settle();
+        return said;
+    }
 
     /// <summary>After a scene load, runs frames until the new scene's objects and first dialog have started.</summary>
     public static void Settle()

@@ -103,7 +103,7 @@ public static class Scenes
         GameObject target = null;
         if (mode == LevelConfig.LevelMode.DestoryCulture)
         {
-            target = Camp("Camp1", 880, 440, 200, new CultureToTower { X = 800, Y = 440, Tower = Prefabs.Towers["Canna"] });
+            target = Camp("Camp1", 880, 440, 120, new CultureToTower { X = 800, Y = 440, Tower = Prefabs.Towers["Canna"] });
             Camp("Camp2", 1040, 520, 120, new CultureToTower { X = 1040, Y = 440, Tower = Prefabs.Towers["Pumpkin"] });
         }
         string[] intro = n == 1 ? Prefabs.TowerNames.Take(2).ToArray() : n <= 8 ? new[] { Prefabs.TowerNames[n] } : new string[0];
@@ -136,7 +136,7 @@ public static class Scenes
         }
         Sprite("Avatar", bottom);
         GameObject countDown = Obj("CountDown", bottom, 400, 0, 0, null, mode == LevelConfig.LevelMode.Time);
-        Add<CountDown>(countDown, c => c.CountDownSeconds = 60);
+        Add<CountDown>(countDown, c => c.CountDownSeconds = 30);
         Digits(countDown, "TimeNumber", 3);
         for (int i = 0; i <= 10; i++) Sprite(i.ToString(), countDown);
         Animated(Obj("FlashRadLight", countDown, 0, 0, 0, null, false), Clip("Flash", 5, false, "Flash0", "Flash1"));

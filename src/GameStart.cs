@@ -113,6 +113,7 @@ public class GameStart : MonoBehaviour {
   private void OnSwitchAccountClick() {
     // Clears any stale callback so the next one received is the switch result.
     UnionSDKCallBackClz.UnionSDKCallbackObj = null;
+    StartStatus = Status.WaitingSwitchAccount;
     UnionSDK.doSwitchAccount();
   }
 
