@@ -5,8 +5,11 @@ using Xunit;
 using static World;
 
 /// <summary>The jobs of the start screen and the map: one short test a job, then its fault paths.</summary>
-public class MenuTests
+public class MenuTests : IDisposable
 {
+    /// <summary>No script threw while the test ran.</summary>
+    public void Dispose() { Assert.Empty(Host.Errors); }
+
     [Fact]
     public void StartLeadsThroughLoadingToTheMap()
     {
