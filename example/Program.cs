@@ -93,7 +93,11 @@ public static class Program
                     if (shown == null) return "no object at " + path + "\n";
                     Show(shown, 0, sb);
                 }
-                else foreach (GameObject root in Host.Roots) Show(root, 0, sb);
+                else
+                {
+                    foreach (GameObject root in Host.Roots) Show(root, 0, sb);
+                    if (UnionSDK.LastCall != null) sb.Append("channel SDK's last call: ").Append(UnionSDK.LastCall).Append('\n');
+                }
                 return sb.ToString();
             case "save":
                 return PlayerPrefs.GetString("Save") + "\n";
