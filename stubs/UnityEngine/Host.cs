@@ -65,12 +65,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
-        internal static void Advance()
-        {
-            deltaTime = Host.FrameSeconds * timeScale;
-            time += deltaTime;
-        }
+        internal static void Advance() { deltaTime = Host.FrameSeconds * timeScale; }
     }
 
     public static class Input
@@ -88,7 +83,6 @@ namespace UnityEngine
         }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-        public static bool GetMouseButton(int button) { return button == 0 && pressed; }
     }
 
     /// <summary>One world unit per screen pixel; the screen is 1280 x 720 around the camera.</summary>
@@ -117,12 +111,8 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        /// <summary>The clips played where they stand, latest last; nothing is heard here.</summary>
-        public static readonly List<string> Played = new List<string>();
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-            if (clip != null) Played.Add(clip.name);
-        }
+        /// <summary>Nothing is heard here.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
     }
 
     public class GUIText : Behaviour
@@ -130,7 +120,7 @@ namespace UnityEngine
         public string text;
     }
 
-    public enum RuntimePlatform { WindowsPlayer, LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
     public static class Application
     {
