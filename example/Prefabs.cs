@@ -237,8 +237,9 @@ public static class Prefabs
         Add<tk2dSprite>(SelectedGround, s => { s.SetSprite("SelectedGround"); s.size = new Vector2(80, 80); });
         TowerUI = Obj("TowerUI", null, 0, 0, Define.PopupUIZ);
         Add<TowerUI>(TowerUI);
-        Digits(Button("Upgrade", TowerUI, 0, 60), "CoinsNumber", 3);
-        Digits(Button("Sell", TowerUI, 0, -60), "CoinsNumber", 3);
+        Digits(Box(Button("Upgrade", TowerUI, 0, 60), 80, 40), "CoinsNumber", 3);
+        Digits(Box(Button("Sell", TowerUI, 0, -60), 80, 40), "CoinsNumber", 3);
+        foreach (string b in new[] { "Upgrade", "Sell" }) TowerUI.transform.Find(b).gameObject.tag = "UI";
         CanNotClick = Effect("CanNotClick", 5);
         Income = Obj("Income", null, 0, 0, Define.PopupUIZ);
         Add<Income>(Income, i => { i.UpLength = 40; i.Speed = 40; });
@@ -340,7 +341,8 @@ public static class Prefabs
     static void Add(string name, GameObject tower)
     {
         Towers[name] = tower;
-        GameObject b = Sprite("Construct" + name, null);
+        GameObject b = Box(Sprite("Construct" + name, null), 80, 80);
+        b.tag = "UI";
         Add<tk2dUIItem>(b);
         Digits(b, "CoinsNumber", 3);
         Add<Construct>(b, c => { c.ConstructTower = tower; c.TowerIcon = name + "Icon"; c.Build = Sound("Build"); });

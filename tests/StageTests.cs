@@ -143,6 +143,9 @@ public class StageTests : IDisposable
         Tap(410, 450);
         Assert.Equal(new Vector2(400, 440), (Vector2)Find("/SelectedGround(Clone)").transform.position);
         Assert.Equal("100", Number("/SelectedGround(Clone)/New Game Object/ConstructCanna(Clone)", "CoinsNumber"));
+        Vector3 button = Find("/SelectedGround(Clone)/New Game Object/ConstructWindmill(Clone)").transform.position;
+        Tap(button.x, button.y);
+        Assert.NotNull(Find("/SelectedGround(Clone)"));
         Click("/SelectedGround(Clone)/New Game Object/ConstructCanna(Clone)");
         Assert.Equal(200, Coins);
         Assert.Equal(new Vector3(400, 440, Define.TowerZ), Find("/Canna1(Clone)").transform.position);
