@@ -288,6 +288,26 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
+    public void APaymentWithNoAnswerInTimeIsCanceled()
+    {
+        Fresh();
+        UnionSDK.Pays = true;
+        Load("Map");
+        foreach (GameObject sdk in Host.Roots.Where(r => r.name == "UnionSDKCallBack")) UnityEngine.Object.Destroy(sdk);
+        Click("/DropDown");
+        Click("/DropDown/Bar/BuyDiamond");
+        Wait(0.1f);
+        Click("/BuyDiamondDialog(Clone)/BuyDiamond(Clone)/Pad0/Exchange");
+        Wait(Define.PaymentWaitTotalSeconds - 1);
+        Assert.Equal(Define.Paying, Sprite("/PaymentDialog(Clone)/Payment(Clone)/Text"));
+        Wait(1.1f);
+        Assert.Equal(Define.PayFailed, Sprite("/PaymentDialog(Clone)/Payment(Clone)/Text"));
+        Wait(2.1f);
+        Assert.Null(Find("/PaymentDialog(Clone)"));
+        Assert.Equal(Define.InitialDiamonds, Global.GlobalObj.Diamonds);
+    }
+
+    [Fact]
     public void TheMusicFollowsItsSetting()
     {
         Fresh("Map");
