@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -116,8 +115,11 @@ public static class Program
         foreach (Component c in Host.Components(go))
         {
             if (c is tk2dSlicedSprite sliced) sb.AppendFormat(CultureInfo.InvariantCulture, " sliced={0} {1:0.#}x{2:0.#}", sliced.spriteName ?? "#" + sliced.spriteId, sliced.dimensions.x, sliced.dimensions.y);
-            else if (c is tk2dBaseSprite sprite && sprite.spriteId >= 0 && go.GetComponent<tk2dSpriteAnimator>() == null)
-                sb.AppendFormat(CultureInfo.InvariantCulture, " sprite={0}{1}", sprite.spriteName ?? "#" + sprite.spriteId, sprite.color.a < 1 ? string.Format(CultureInfo.InvariantCulture, " alpha={0:0.##}", sprite.color.a) : "");
+            else if (c is tk2dBaseSprite sprite)
+            {
+                if (sprite.spriteId >= 0 && go.GetComponent<tk2dSpriteAnimator>() == null) sb.Append(" sprite=").Append(sprite.spriteName ?? "#" + sprite.spriteId);
+                if (sprite.color.a < 1) sb.AppendFormat(CultureInfo.InvariantCulture, " alpha={0:0.##}", sprite.color.a);
+            }
             else if (c is tk2dSpriteAnimator anim && anim.CurrentClip != null) sb.Append(" anim=").Append(anim.CurrentClip.name).Append(':').Append(anim.CurrentFrame).Append(anim.Playing ? " playing" : "");
             else if (c is tk2dUIItem ui && !ui.enabled) sb.Append(" disabled");
             else if (c is AudioSource audio && audio.isPlaying) sb.Append(" playing=").Append(audio.clip == null ? "" : audio.clip.name);

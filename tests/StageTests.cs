@@ -455,18 +455,17 @@ public class StageTests : IDisposable
     }
 
     [Fact]
-    public void HomeFromTheEndShowsTheNextStageOnTheMap()
+    public void HomeFromTheEndGoesBackToTheMap()
     {
         Fresh();
         StageWithoutHero(1);
         End.EndObj.Health = 0;
         Until(() => Find("/LevelEndDialog(Clone)") != null, 2);
         Wait(0.1f);
-        Global.GlobalObj.LevelSaveDataDict[1] = new LevelSaveData();
         Click("/LevelEndDialog(Clone)/LevelEnd(Clone)/Home");
         Assert.Equal("Map", Scene);
-        Assert.True(Find("/GameMap/LevelButton/2").activeSelf);
-        Assert.Equal(Define.LevelModeTimeSprite, Sprite("/GameMap/LevelButton/2/ButtonGraphic"));
+        Assert.Equal(Define.LevelModeKillEnemySprite, Sprite("/GameMap/LevelButton/1/ButtonGraphic"));
+        Assert.Equal(Define.InitialHearts, Global.GlobalObj.Hearts);
     }
 
     [Fact]
