@@ -94,11 +94,4 @@ public static class B
         if (go.GetComponent<tk2dSprite>() == null) Add<tk2dSprite>(go, s => s.size = new Vector2(40, 40));
         return Add<tk2dSpriteAnimator>(go, a => { a.Library = Library(new[] { clip }.Concat(more).ToArray()); a.DefaultClipName = clip.name; a.playAutomatically = play; });
     }
-
-    public static GameObject Prefab(Func<GameObject> build)
-    {
-        bool was = Host.PrefabMode;
-        Host.PrefabMode = true;
-        try { return build(); } finally { Host.PrefabMode = was; }
-    }
 }
