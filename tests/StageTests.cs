@@ -110,11 +110,7 @@ public class StageTests : IDisposable
         Click("/LevelMenuDialog(Clone)/LevelMenu(Clone)/Reset");
         Assert.Equal("1", Scene);
         Assert.Equal(Define.InitialHearts - 1, Global.GlobalObj.Hearts);
-        Click("/TowerIntroduceDialog(Clone)/TowerIntroduce(Clone)/Close");
-        Wait(0.1f);
-        Click("/TowerIntroduceDialog(Clone)/TowerIntroduce(Clone)/Close");
-        Wait(0.1f);
-        Click("/StartTimerDialog(Clone)/StartTimer(Clone)/Start");
+        Begin();
         Click("/LevelTopBanner/Menu");
         Wait(0.1f);
         Click("/LevelMenuDialog(Clone)/LevelMenu(Clone)/ReturnToMap");
@@ -332,10 +328,8 @@ public class StageTests : IDisposable
     public void TangTangsSkillsSupplyEnergyAndStopEnemiesThenCoolDown()
     {
         Fresh();
-        StageWithoutHero(1);
-        Load("1");
-        while (Find("/TowerIntroduceDialog(Clone)") != null) { Click("/TowerIntroduceDialog(Clone)/TowerIntroduce(Clone)/Close"); Wait(0.1f); }
-        Click("/StartTimerDialog(Clone)/StartTimer(Clone)/Start");
+        Stage(1);
+        Do("drag 280 280 1080 600");
         Click("/LevelButtomBanner/Skill1");
         Assert.Equal(Define.InitialSkills - 1, Global.GlobalObj.SkillNumber[0][0]);
         Wait(0.02f);

@@ -47,6 +47,12 @@ public static class World
     public static void Stage(int n)
     {
         Load(n.ToString());
+        Begin();
+    }
+
+    /// <summary>Closes a loaded stage's introductions and starts it.</summary>
+    public static void Begin()
+    {
         while (Find("/TowerIntroduceDialog(Clone)") != null) { Click("/TowerIntroduceDialog(Clone)/TowerIntroduce(Clone)/Close"); Wait(0.1f); }
         Click("/StartTimerDialog(Clone)/StartTimer(Clone)/Start");
     }
