@@ -1,6 +1,7 @@
-// Stand-in for the part of the Unity engine that the host program drives: registered scene
+// Stand-in for the part of the Unity engine that the host program drives (registered scene
 // builders, the frame loop, the mouse, and the prefab mode in which new objects stay out of the
-// scene.
+// scene), and for its small services: Time, Input, Camera, audio, GUIText, Application, Random
+// and SystemInfo.
 using System;
 using System.Collections.Generic;
 using System.Linq;
