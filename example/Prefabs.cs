@@ -371,7 +371,7 @@ public static class Prefabs
         GameObject ball = Bullet<CannaBullet>("TangTangBall", b => { b.Speed = 400; });
         Heroes = new[]
         {
-            Hero<TangTang>("TangTang", ball, new[] { supply, stop }, new[] { 3f, 5 }, new[] { 2f, 3, 4 }, t => t.BallPosition = new[] { new Vector2(0, 30), new Vector2(-30, 0), new Vector2(0, -30), new Vector2(30, 0) }),
+            Hero<TangTang>("TangTang", ball, new[] { supply, stop }, new[] { 3f, 5, 7 }, new[] { 2f, 3, 4 }, t => t.BallPosition = new[] { new Vector2(0, 30), new Vector2(-30, 0), new Vector2(0, -30), new Vector2(30, 0) }),
             Hero<CaiDao>("CaiDao", null, new[] { fast, damage }, new[] { 5f, 6, 8 }, new[] { 5f, 6, 8 }, t => t.AttackAngle = 60),
         };
     }

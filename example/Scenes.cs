@@ -10,7 +10,7 @@ using static B;
 public static class Scenes
 {
     /// <summary>The stages' road: waypoints, and the boxes that cover it.</summary>
-    public static readonly Vector2[] Road = { new Vector2(80, 360), new Vector2(600, 360), new Vector2(600, 200), new Vector2(1200, 200) };
+    public static readonly Vector2[] Road = { new Vector2(80, 360), new Vector2(640, 360), new Vector2(640, 200), new Vector2(1200, 200) };
 
     public static void Register()
     {
@@ -147,8 +147,8 @@ public static class Scenes
         Add<End>(end, e => e.Health = 10);
 
         GameObject road = Obj("Road", null, 0, 0, Define.RoadZ);
-        Box(Obj("1", road, 360, 360, 0, "Road"), 560, 80);
-        Box(Obj("2", road, 600, 280, 0, "Road"), 80, 160);
+        Box(Obj("1", road, 380, 360, 0, "Road"), 600, 80);
+        Box(Obj("2", road, 640, 280, 0, "Road"), 80, 160);
         Box(Obj("3", road, 900, 200, 0, "Road"), 600, 80);
 
         Add<Spawn>(Obj("Spawn"), s =>

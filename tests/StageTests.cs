@@ -233,7 +233,7 @@ public class StageTests : IDisposable
         Wait(2);
         Assert.Equal(2, Host.Roots.Count(r => r.tag == "Enemy"));
         Until(() => FirstEnemy.transform.position.y < 300, 20);
-        Assert.Equal(600, FirstEnemy.transform.position.x, 1);
+        Assert.Equal(640, FirstEnemy.transform.position.x, 1);
         Assert.Equal("EnemyDown", Get<tk2dSpriteAnimator>("/Enemy(Clone)/Animator").CurrentClip.name);
         Until(() => End.EndObj.Health < 10, 20);
         Assert.Equal("9", Number("/EndHealth", "HealthNumber"));
@@ -328,6 +328,7 @@ public class StageTests : IDisposable
     public void TangTangsSkillsSupplyEnergyAndStopEnemiesThenCoolDown()
     {
         Fresh();
+        Global.GlobalObj.AvatarEXP[0] = 1000;
         Stage(1);
         Do("drag 280 280 1080 600");
         Click("/LevelButtomBanner/Skill1");
@@ -335,7 +336,7 @@ public class StageTests : IDisposable
         Wait(0.02f);
         Assert.False(Get<tk2dUIItem>("/LevelButtomBanner/Skill1").enabled);
         Wait(2.1f);
-        Assert.Equal(13, End.EndObj.Health);
+        Assert.Equal(17, End.EndObj.Health);
 
         Until(() => FirstEnemy != null && FirstEnemy.transform.position.x > 130, 3);
         Click("/LevelButtomBanner/Skill2");
