@@ -714,8 +714,8 @@ public class AchievementGetGoldRabbitAward : AchievementGroup
         AchievementUnitObj.Border = "成就等级金色_76.76_38-38";
         // The sprite names here are used exactly as given; SetSprite looks them up by the full
         // string.
-        AchievementUnitObj.Name = "成就内容46_179.39_0-0"; 
-        AchievementUnitObj.Text = "成就内容47_179.39_0-0";
+        AchievementUnitObj.Name = "成就名称46_124.28_0.0"; 
+        AchievementUnitObj.Text = "成就内容46_179.39_0-0";
     }
 
     public override int GetGlobalNumber()

@@ -116,7 +116,7 @@ public class CrystalBall : Tower {
 			float C = Vector3.Cross(v1,v2).z;
 			C = C<0 ? -1 : 1;
 			Lasers[i].transform.rotation =Quaternion.Euler(new Vector3(0,0,A*C));
-			float distance = Vector3.Distance(v1,v2);
+			float distance = v2.magnitude;
 			Lasers[i].gameObject.SetActive(true);
 			// Beam length is stretched to the tower-to-target distance along the sprite's y
 			// dimension.

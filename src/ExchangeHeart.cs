@@ -50,7 +50,7 @@ public class ExchangeHeart : MonoBehaviour
 	
 	private void OnAddHeartClicked()
 	{
-		if(ExchangeHeartNum + 1 > Define.MaxCoins)
+		if(Global.GlobalObj.Hearts + ExchangeHeartNum + 1 > Define.MaxHearts)
 			return;
 		
 		// The check includes the pending cost, so a pending trade can never spend more than the

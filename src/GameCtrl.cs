@@ -716,6 +716,10 @@ public class GameCtrl : MonoBehaviour
 						newDialog.Property["Victory"] = (object)true;
 						SettleIncome();
 					}
+					else
+					{
+						LevelEnd = false;
+					}
 				}
 			}
 			break;
@@ -753,6 +757,10 @@ public class GameCtrl : MonoBehaviour
 													.GetComponent<ModalDialog>();
 						newDialog.Property["Victory"] = (object)true;
 						SettleIncome();
+					}
+					else
+					{
+						LevelEnd = false;
 					}
 				}
 			}

@@ -80,6 +80,7 @@ public class Hurtable : MonoBehaviour
 
     public void Hurt(float value)
     {
+        float LastHealth = CurrentHealth;
         CurrentHealth -= value;
         // Floored at 0 so the bar width never goes negative. Enemy and Culture treat 0 as death in
         // LateUpdate.
@@ -94,7 +95,7 @@ public class Hurtable : MonoBehaviour
         {
             if (gameObject.GetComponent<Enemy>() != null)
             {
-                LevelBlood.LevelBloodObj.CurrentBlood -= value;
+                LevelBlood.LevelBloodObj.CurrentBlood -= LastHealth - CurrentHealth;
             }
         }
 

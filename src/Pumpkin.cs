@@ -51,6 +51,10 @@ public class Pumpkin : Tower {
 			// needed.
 			foreach(var t in InRangeTarget)
 			{
+				if(!t)
+				{
+					continue;
+				}
 				if(Vector2.Distance(this.transform.position,t.transform.position)<=FireRange)
 				{
 					Hurtable enemy = t.GetComponent<Hurtable>();

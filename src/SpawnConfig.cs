@@ -10,7 +10,7 @@ public class SpawnConfig {
     }
 
     public GameObject Enemy;
-    public int DelaySeconds;
-    public int IntervalSeconds;
+    public float DelaySeconds;
+    public float IntervalSeconds;
     public int Number;
 }

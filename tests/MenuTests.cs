@@ -184,6 +184,21 @@ public class MenuTests : IDisposable
     }
 
     [Fact]
+    public void TheGoldRabbitsFourthTierShowsItsOwnNameAndText()
+    {
+        Fresh();
+        Global.GlobalObj.GetGoldRabbitAward = 100;
+        Global.GlobalObj.MayGetAchievementLevel["GetGoldRabbitAward"] = 3;
+        Load("Map");
+        Click("/DropDown");
+        Click("/DropDown/Bar/Achievement");
+        Wait(0.1f);
+        const string slot = "/AchievementDialog(Clone)/Achievement(Clone)/Achievement0";
+        Assert.StartsWith("成就名称46_", Sprite(slot + "/Name"));
+        Assert.StartsWith("成就内容46_", Sprite(slot + "/Text"));
+    }
+
+    [Fact]
     public void ClaimingTheLastTierLeavesNothingToClaim()
     {
         Fresh();

@@ -262,6 +262,23 @@ public class StageTests : IDisposable
     }
 
     [Fact]
+    public void APumpkinPassesOverAnEnemyDestroyedInItsRange()
+    {
+        Fresh();
+        StageWithoutHero(1);
+        Build("Pumpkin", 480, 440);
+        Pumpkin pumpkin = Get<Pumpkin>("/Pumpkin1(Clone)");
+        FieldInfo cooling = typeof(Tower).GetField("Cooling", BindingFlags.Instance | BindingFlags.NonPublic);
+        var inRange = (System.Collections.Generic.HashSet<GameObject>)typeof(FireRange).GetField("InRangeTarget", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<FireRange>("/Pumpkin1(Clone)/Tower/Range"));
+        Until(() => inRange.Count(t => Vector2.Distance(t.transform.position, pumpkin.transform.position) <= 120) >= 2, 20);
+        UnityEngine.Object.Destroy(inRange.First(t => Vector2.Distance(t.transform.position, pumpkin.transform.position) <= 120));
+        Host.Frame();
+        cooling.SetValue(pumpkin, 1f);
+        Host.Frame();
+        Assert.Equal(0f, cooling.GetValue(pumpkin));
+    }
+
+    [Fact]
     public void AKillPaysCoinsAndExperienceAndShowsTheIncome()
     {
         Fresh();
@@ -407,6 +424,19 @@ public class StageTests : IDisposable
         Wait(0.1f);
         Assert.True(Find("/LevelEndDialog(Clone)/LevelEnd(Clone)/Failed").activeSelf);
         Assert.Equal(Define.TimeFailedSprite, Sprite("/LevelEndDialog(Clone)/LevelEnd(Clone)/Failed/Text"));
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    /// <summary>The spawns finish on the time limit of their last level while enemies still walk.</summary>
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void AStageWhoseSpawnsFinishWithEnemiesLeftStillEnds(int n)
+    {
+        Fresh();
+        StageWithoutHero(n);
+        Get<Spawn>("/Spawn").MapSpawnConfig[1].MaximumTimeSeconds = 5;
+        Until(() => Find("/LevelEndDialog(Clone)") != null, 60);
         Assert.Equal(0, Time.timeScale);
     }
 
