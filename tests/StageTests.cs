@@ -270,8 +270,9 @@ public class StageTests : IDisposable
         Pumpkin pumpkin = Get<Pumpkin>("/Pumpkin1(Clone)");
         FieldInfo cooling = typeof(Tower).GetField("Cooling", BindingFlags.Instance | BindingFlags.NonPublic);
         var inRange = (System.Collections.Generic.HashSet<GameObject>)typeof(FireRange).GetField("InRangeTarget", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<FireRange>("/Pumpkin1(Clone)/Tower/Range"));
-        Until(() => inRange.Count(t => Vector2.Distance(t.transform.position, pumpkin.transform.position) <= 120) >= 2, 20);
-        UnityEngine.Object.Destroy(inRange.First(t => Vector2.Distance(t.transform.position, pumpkin.transform.position) <= 120));
+        Func<GameObject, bool> near = t => Vector2.Distance(t.transform.position, pumpkin.transform.position) <= 120;
+        Until(() => inRange.Count(near) >= 2, 20);
+        UnityEngine.Object.Destroy(inRange.First(near));
         Host.Frame();
         cooling.SetValue(pumpkin, 1f);
         Host.Frame();
