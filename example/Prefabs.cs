@@ -255,7 +255,7 @@ public static class Prefabs
             new RingScaleStep { Seconds = 0.2f, Scale = 1 }, new RingScaleStep { Seconds = 0.3f, Scale = -1 } });
         LevelUpEffect = Obj("LevelUpEffect", null, 0, 0, Define.PopupUIZ);
         Animated(Obj("Light", LevelUpEffect), Clip("LevelUp", 10, true, "LevelUp0", "LevelUp1", "LevelUp2", "LevelUp3"));
-        Add<PlayAnimation4>(LevelUpEffect);
+        Add<PlayChildAnimation>(LevelUpEffect);
     }
 
     static GameObject Buff<T>(string name, string tag, Action<T> init) where T : Buff

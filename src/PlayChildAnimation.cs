@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayAnimation4 : MonoBehaviour
+public class PlayChildAnimation : MonoBehaviour
 {
     void Start()
     {
