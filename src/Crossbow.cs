@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Turns its sprite toward the chosen target at Palstance degrees per second, then on cooldown
@@ -14,8 +13,7 @@ public class Crossbow : Tower {
 	// Use this for initialization
 	void Start () {
 		base.Start();
-		(Animator as tk2dSpriteAnimator).AnimationCompleted = 
-			new Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip>(FiringComplete);
+		Animator.AnimationCompleted = FiringComplete;
 	}
 	
 	// Update is called once per frame
@@ -100,7 +98,7 @@ public class Crossbow : Tower {
 				if(Cooling>=1)
 				{
 					Cooling = 0;
-					(Animator as tk2dSpriteAnimator).Play();
+					Animator.Play();
 					// The aim point is captured now because the target may be gone by the time
 					// FiringComplete runs.
 					TargetPos = new Vector3(target.transform.position.x,target.transform.position.y,TowerBullet.transform.position.z);
@@ -119,7 +117,7 @@ public class Crossbow : Tower {
 			Vector3 v2 =  TargetPos - v1;
 			// Bullets fly to a point DiagonalLength past the tower along the aim line, so they
 			// pass through the aim point rather than stopping there.
-			bulletScr.Target = v2.normalized*(float)Define.DiagonalLength + v1;
+			bulletScr.Target = v2.normalized*Define.DiagonalLength + v1;
 			bulletScr.transform.position = new Vector3(this.transform.position.x,this.transform.position.y,bulletScr.transform.position.z);
 			v2 = TargetPos - v1;
 			v1=bulletScr.transform.up;
@@ -143,8 +141,8 @@ public class Crossbow : Tower {
 				float C = Vector3.Cross(v2, (TargetPos - v1)).z;
 				C = C<0 ? -1 : 1;
 				bulletScr.transform.rotation = Quaternion.Euler(new Vector3(0,0,A*C));
-				Vector3 v3 = bulletScr.transform.up*(float)Define.DiagonalLength + v1;
-				bulletScr.Target = (v3 - v1).normalized*(float)Define.DiagonalLength + v1;
+				Vector3 v3 = bulletScr.transform.up*Define.DiagonalLength + v1;
+				bulletScr.Target = (v3 - v1).normalized*Define.DiagonalLength + v1;
 				bulletScr.transform.position = new Vector3(this.transform.position.x,this.transform.position.y,bulletScr.transform.position.z);
 			}
 		}
@@ -162,8 +160,8 @@ public class Crossbow : Tower {
 				float C = Vector3.Cross(v2, (TargetPos - v1)).z;
 				C = C<0 ? -1 : 1;
 				bulletScr.transform.rotation = Quaternion.Euler(new Vector3(0,0,A*C));
-				Vector3 v3 = bulletScr.transform.up*(float)Define.DiagonalLength + v1;
-				bulletScr.Target = (v3 - v1).normalized*(float)Define.DiagonalLength + v1;
+				Vector3 v3 = bulletScr.transform.up*Define.DiagonalLength + v1;
+				bulletScr.Target = (v3 - v1).normalized*Define.DiagonalLength + v1;
 				bulletScr.transform.position = new Vector3(this.transform.position.x,this.transform.position.y,bulletScr.transform.position.z);
 			}
 		}

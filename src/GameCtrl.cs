@@ -95,11 +95,11 @@ public class GameCtrl : MonoBehaviour
 		{
 			ModalDialog newDialog = ((GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.TowerIntroduceDialogPrefab))
 										.GetComponent<ModalDialog>();
-			newDialog.Property["IntroduceList"] = (object)TowerIntroduceContents;
+			newDialog.Property["IntroduceList"] = TowerIntroduceContents;
 			newDialog.Property["StartTimerDialogPrefab"] = 
-				(object)GlobalPrefab.GlobalPrefabObj.StartTimerDialogPrefab;
+				GlobalPrefab.GlobalPrefabObj.StartTimerDialogPrefab;
 			newDialog.Property["TowerIntroduceDialogPrefab"] = 
-				(object)GlobalPrefab.GlobalPrefabObj.TowerIntroduceDialogPrefab;
+				GlobalPrefab.GlobalPrefabObj.TowerIntroduceDialogPrefab;
 		}
 		else
 		{
@@ -691,7 +691,7 @@ public class GameCtrl : MonoBehaviour
 				Time.timeScale = 0;
 				ModalDialog newDialog = ((GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.LevelEndDialogPrefab))
 											.GetComponent<ModalDialog>();
-				newDialog.Property["Victory"] = (object)false;
+				newDialog.Property["Victory"] = false;
 			}
 			else
 			{
@@ -713,7 +713,7 @@ public class GameCtrl : MonoBehaviour
 						Time.timeScale = 0;
 						ModalDialog newDialog = ((GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.LevelEndDialogPrefab))
 													.GetComponent<ModalDialog>();
-						newDialog.Property["Victory"] = (object)true;
+						newDialog.Property["Victory"] = true;
 						SettleIncome();
 					}
 					else
@@ -733,7 +733,7 @@ public class GameCtrl : MonoBehaviour
 
 				ModalDialog newDialog = ((GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.LevelEndDialogPrefab))
 											.GetComponent<ModalDialog>();
-				newDialog.Property["Victory"] = (object)false;
+				newDialog.Property["Victory"] = false;
 			}
 			else
 			{
@@ -755,7 +755,7 @@ public class GameCtrl : MonoBehaviour
 						Time.timeScale = 0;
 						ModalDialog newDialog = ((GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.LevelEndDialogPrefab))
 													.GetComponent<ModalDialog>();
-						newDialog.Property["Victory"] = (object)true;
+						newDialog.Property["Victory"] = true;
 						SettleIncome();
 					}
 					else
@@ -773,7 +773,7 @@ public class GameCtrl : MonoBehaviour
 				
 				ModalDialog newDialog = ((GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.LevelEndDialogPrefab))
 											.GetComponent<ModalDialog>();
-				newDialog.Property["Victory"] = (object)false;
+				newDialog.Property["Victory"] = false;
 			}
 			else if (!DestoryCultureModeTarget)
 			{
@@ -782,7 +782,7 @@ public class GameCtrl : MonoBehaviour
 				
 				ModalDialog newDialog = ((GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.LevelEndDialogPrefab))
 											.GetComponent<ModalDialog>();
-				newDialog.Property["Victory"] = (object)true;
+				newDialog.Property["Victory"] = true;
 				SettleIncome();
 			}
 			break;

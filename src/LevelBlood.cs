@@ -55,10 +55,10 @@ public class LevelBlood : MonoBehaviour {
                 // Only the inner part scales. With BloodLength 200, BorderLength 10 and half the
                 // health left, the width is 180*0.5+20 = 110. A TotalBlood of zero makes the
                 // division invalid.
-                BloodSprite.dimensions = new Vector2((float)(BloodLength - BorderLength * 2) * CurrentBlood / TotalBlood + BorderLength * 2, BloodSprite.dimensions.y);
+                BloodSprite.dimensions = new Vector2((BloodLength - BorderLength * 2) * CurrentBlood / TotalBlood + BorderLength * 2, BloodSprite.dimensions.y);
                 break;
             case LevelConfig.LevelMode.DestoryCulture:
-                BloodSprite.dimensions = new Vector2((float)(BloodLength - BorderLength * 2) * HurtableObj.CurrentHealth / HurtableObj.MaxHealth + BorderLength * 2, BloodSprite.dimensions.y);
+                BloodSprite.dimensions = new Vector2((BloodLength - BorderLength * 2) * HurtableObj.CurrentHealth / HurtableObj.MaxHealth + BorderLength * 2, BloodSprite.dimensions.y);
                 break;
         }
 	}

@@ -65,7 +65,7 @@ public class ModalDialog : MonoBehaviour
         }
         else if (GameCtrl.GameCtrlObj != null && !GameCtrl.GameCtrlObj.Pause)
         {
-            Time.timeScale = (float)GameCtrl.GameCtrlObj.SpeedScale;
+            Time.timeScale = GameCtrl.GameCtrlObj.SpeedScale;
         }
         Destroy(gameObject);
     }

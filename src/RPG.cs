@@ -96,7 +96,7 @@ public class RPG : Tower {
 					}
 					else
 					{
-						rpgBullet.Target = (v2 - v1).normalized*(float)Define.DiagonalLength + v1;
+						rpgBullet.Target = (v2 - v1).normalized*Define.DiagonalLength + v1;
 					}
 					rpgBullet.transform.position = new Vector3(this.transform.position.x,this.transform.position.y,rpgBullet.transform.position.z);
 					// The direction is recomputed in the rocket's z plane so the rotation uses the

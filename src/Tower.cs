@@ -81,7 +81,7 @@ public class Tower : MonoBehaviour {
 			}
 			// Cooling rises by Rate per second, scaled by the first FastAttackBuff child. Example:
 			// Rate 0.5 and ratio 2 refill in one second.
-			Cooling += (float)Rate*Time.deltaTime*Ratio;
+			Cooling += Rate*Time.deltaTime*Ratio;
 		}
 		else
 		{

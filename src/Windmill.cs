@@ -54,7 +54,7 @@ public class Windmill : Tower {
 			Vector3 v2 =  new Vector3(target.transform.position.x,target.transform.position.y,windmillBullet.transform.position.z) - v1;
 			// The target is extended to DiagonalLength along the aim line so the bullet keeps
 			// flying past the enemy.
-			windmillBullet.Target = v2.normalized*(float)Define.DiagonalLength + v1;
+			windmillBullet.Target = v2.normalized*Define.DiagonalLength + v1;
 			windmillBullet.transform.position = new Vector3(this.transform.position.x,this.transform.position.y,windmillBullet.transform.position.z);
 			if(Global.GlobalObj.Effect)
 				AudioSource.PlayClipAtPoint(Shot, Vector3.zero);
