@@ -226,8 +226,7 @@ public class Avatar : Tower {
       }
       // Faces the base direction with the smallest angle to the target; on a tie the lowest index
       // wins.
-      int direction = AttackAngle.OrderBy(pair => pair.Value).Select(pair => pair.Key).First();
-      Direction = direction;
+      Direction = AttackAngle.OrderBy(pair => pair.Value).Select(pair => pair.Key).First();
       
       Attack(target);
     }

@@ -119,7 +119,6 @@ public class Crossbow : Tower {
 			// pass through the aim point rather than stopping there.
 			bulletScr.Target = v2.normalized*Define.DiagonalLength + v1;
 			bulletScr.transform.position = new Vector3(this.transform.position.x,this.transform.position.y,bulletScr.transform.position.z);
-			v2 = TargetPos - v1;
 			v1=bulletScr.transform.up;
 			float A = Vector2.Angle(v1,v2);
 			float C = Vector3.Cross(v1,v2).z;
@@ -133,8 +132,7 @@ public class Crossbow : Tower {
 			{
 				GameObject bullet = (GameObject)Instantiate(TowerBullet);
 				Bullet bulletScr = bullet.GetComponent<Bullet>();
-				Vector3 v2 = TargetPos - v1;
-				v2=bulletScr.transform.up;
+				Vector3 v2 = bulletScr.transform.up;
 				// Two bullets are spread half an interval each side of the aim line. Example:
 				// AngleInterval 20 gives offsets of -10 and +10 degrees.
 				float A = Vector2.Angle(v2, (TargetPos - v1))+i*AngleInterval/2f;
@@ -153,8 +151,7 @@ public class Crossbow : Tower {
 			{
 				GameObject bullet = (GameObject)Instantiate(TowerBullet);
 				Bullet bulletScr = bullet.GetComponent<Bullet>();
-				Vector3 v2 = TargetPos - v1;
-				v2=bulletScr.transform.up;
+				Vector3 v2 = bulletScr.transform.up;
 				// Three bullets at -AngleInterval, 0 and +AngleInterval from the aim line.
 				float A = Vector2.Angle(v2, (TargetPos - v1))+i*AngleInterval;
 				float C = Vector3.Cross(v2, (TargetPos - v1)).z;

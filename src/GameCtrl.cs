@@ -791,10 +791,9 @@ public class GameCtrl : MonoBehaviour
 
 	void CreateAvatarShadow()
 	{
-		Avatar avatar = MovingAvatar.GetComponent<Avatar>();
 		// This uses the first frame of the third standby clip as the drag ghost, so StandbyAni
 		// needs at least three entries.
-		int spriteId = MovingAvatar.GetComponent<tk2dSpriteAnimator>().GetClipByName(avatar.StandbyAni[2]).frames[0].spriteId;
+		int spriteId = MovingAvatar.GetComponent<tk2dSpriteAnimator>().GetClipByName(MovingAvatar.StandbyAni[2]).frames[0].spriteId;
 		
 		MovingAvatarShadow = (GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.AvatarShadowPrefab);
 		MovingAvatarShadow.GetComponent<tk2dSprite>().SetSprite(spriteId);

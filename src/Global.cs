@@ -66,7 +66,6 @@ public class Global {
     for (int i = 0; i < (int)EAvatar.End; i++) {
       SkillNumber[i] = new int[2];
       for (int j = 0; j < 2; j++) {
-        SkillNumber[i][j] = Define.InitialSkills;
         // Each of the two skill slots per avatar starts with InitialSkills uses.
         SkillNumber[i][j] = Define.InitialSkills;
       }

@@ -91,7 +91,7 @@ public class RPG : Tower {
 					// hit it; otherwise it flies through the aim point to DiagonalLength.
 					if(TargetHurtable!=null)
 					{
-						rpgBullet.Target = (v2);
+						rpgBullet.Target = v2;
 						rpgBullet.HitTarget = true;
 					}
 					else
