@@ -84,16 +84,16 @@ public class DailyReward : MonoBehaviour
 			break;
 		case DailyRewardType.SupplyEnergy:
 			// Each reward type fills one skill slot, given as avatar then skill.
-			Global.GlobalObj.SkillNumber[0][0] += Content[Global.GlobalObj.DailyRewardDays].Number;
+			Global.GlobalObj.SkillNumber[(int)EAvatar.TangTang][0] += Content[Global.GlobalObj.DailyRewardDays].Number;
 			break;
 		case DailyRewardType.FastAttack:
-			Global.GlobalObj.SkillNumber[1][0] += Content[Global.GlobalObj.DailyRewardDays].Number;
+			Global.GlobalObj.SkillNumber[(int)EAvatar.CaiDao][0] += Content[Global.GlobalObj.DailyRewardDays].Number;
 			break;
 		case DailyRewardType.StopEnemy:
-			Global.GlobalObj.SkillNumber[0][1] += Content[Global.GlobalObj.DailyRewardDays].Number;
+			Global.GlobalObj.SkillNumber[(int)EAvatar.TangTang][1] += Content[Global.GlobalObj.DailyRewardDays].Number;
 			break;
 		case DailyRewardType.DamageUp:
-			Global.GlobalObj.SkillNumber[1][1] += Content[Global.GlobalObj.DailyRewardDays].Number;
+			Global.GlobalObj.SkillNumber[(int)EAvatar.CaiDao][1] += Content[Global.GlobalObj.DailyRewardDays].Number;
 			break;
 		}
 		Global.Save();

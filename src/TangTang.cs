@@ -45,7 +45,7 @@ public class TangTang : Avatar
 	protected override void OnSkill1Clicked ()
 	{
 		// Uses up one charge of this avatar's first skill.
-		Global.GlobalObj.SkillNumber[0][0]--;
+		Global.GlobalObj.SkillNumber[(int)EAvatar.TangTang][0]--;
 		GameObject go = Instantiate(Skill[0]) as GameObject;
 		// Cast to byte, so values above 255 wrap.
 		go.GetComponent<SupplyEnergy>().SupplyValue = (byte)SkillData[SkillLevel].Skill1;
@@ -56,7 +56,7 @@ public class TangTang : Avatar
 	// 技能2 减速当前场景的敌人
 	protected override void OnSkill2Clicked ()
 	{
-		Global.GlobalObj.SkillNumber[0][1]--;
+		Global.GlobalObj.SkillNumber[(int)EAvatar.TangTang][1]--;
 		GameObject go = Instantiate(Skill[1]) as GameObject;
 		go.GetComponent<StopEnemy>().LiveTime = SkillData[SkillLevel].Skill2;
 		SkillCoolingDown[1] = SkillCoolingDownTime[1];
