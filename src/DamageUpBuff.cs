@@ -4,7 +4,7 @@ using UnityEngine;
 public class DamageUpBuff : Buff
 {
 	/// <summary>
-	/// Multiplier read by code that is not shown here.
+	/// Multiplier on the damage of the hero that carries it; CaiDao applies it to each hit.
 	/// </summary>
 	public float DamageUpRatio;
 }

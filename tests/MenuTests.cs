@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static World;
 
-/// <summary>The jobs of the start screen and the map: one short test a job, then its fault paths.</summary>
+/// <summary>What the start screen and the map do, one test each, then their fault paths.</summary>
 public class MenuTests : IDisposable
 {
     /// <summary>No script threw while the test ran.</summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static World;
 
-/// <summary>The jobs of a stage: one short test a job, then the fault paths they rest on.</summary>
+/// <summary>What a stage does, one test each, then the fault paths that it rests on.</summary>
 public class StageTests : IDisposable
 {
     /// <summary>No script threw while the test ran.</summary>
