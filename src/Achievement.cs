@@ -196,9 +196,9 @@ public class Achievement : MonoBehaviour
                 //设置EXP相关的内容
                 Transform PercentTran = RootTran.FindChild("EXPPad");
                 // Three digit animators are enough for a percent of up to 100.
-                tk2dSpriteAnimator[] animators1 = new tk2dSpriteAnimator[3];
-                Util.GetNumberAnimator(animators1, PercentTran, "PercentNumber");
-                Util.FillNumber(animators1, CurrentAchievementGroup.Percent, Util.FillType.AlignRight);
+                tk2dSpriteAnimator[] percentAnimators = new tk2dSpriteAnimator[3];
+                Util.GetNumberAnimator(percentAnimators, PercentTran, "PercentNumber");
+                Util.FillNumber(percentAnimators, CurrentAchievementGroup.Percent, Util.FillType.AlignRight);
 
 
                 tk2dSlicedSprite EXPPad = PercentTran.GetComponent<tk2dSlicedSprite>();

@@ -34,7 +34,7 @@ public class CrystalBall : Tower {
 	// Update is called once per frame
 	void Update () {
 		base.Update();
-		Dictionary<GameObject,int> inRangeTarget = new Dictionary<GameObject,int>();
+		Dictionary<GameObject,int> targetRank = new Dictionary<GameObject,int>();
 		foreach(var t in InRangeTarget)
 		{
 			if(!t)
@@ -48,7 +48,7 @@ public class CrystalBall : Tower {
 				{
 					// The selected target sorts first with key -2, ahead of held targets (-1) and
 					// everyone ranked by remaining road.
-					inRangeTarget.Add(t,-2);
+					targetRank.Add(t,-2);
 				}
 				else
 				{
@@ -72,12 +72,12 @@ public class CrystalBall : Tower {
 						}
 						distance = d;
 					}
-					inRangeTarget.Add(t,(int)distance);
+					targetRank.Add(t,(int)distance);
 				}
 			}
 		}
 		IEnumerable<GameObject> OrderByTarget = 
-			from pair in inRangeTarget
+			from pair in targetRank
 				orderby pair.Value ascending
 				select pair.Key;
 		List<GameObject> currentInRangeTarget = new List<GameObject>(OrderByTarget);

@@ -74,8 +74,8 @@ public class Culture : MonoBehaviour
             SpawnTower.transform.position = new Vector3(CtT.X, CtT.Y, Define.TowerZ);
         }
 
-        GameObject SpawnObj2 = (GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.DieEffect);
-        SpawnObj2.transform.position = transform.position;
+        GameObject DieEffectObj = (GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.DieEffect);
+        DieEffectObj.transform.position = transform.position;
 
         // Destroy takes effect at the end of the frame, so the counter increment below still runs.
         Destroy(gameObject);

@@ -267,8 +267,8 @@ public class Enemy : MonoBehaviour
             }
         }
 
-        GameObject SpawnObj2 = (GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.DieEffect);
-        SpawnObj2.transform.position = transform.position;
+        GameObject DieEffectObj = (GameObject)Instantiate(GlobalPrefab.GlobalPrefabObj.DieEffect);
+        DieEffectObj.transform.position = transform.position;
 
         Destroy(gameObject);
     }

@@ -22,15 +22,15 @@ public class FireRange : MonoBehaviour
     {
         // Removal is done from a separate list because changing the HashSet while enumerating it
         // would throw.
-        List<GameObject> ll = new List<GameObject>();
+        List<GameObject> destroyedTargets = new List<GameObject>();
         foreach (GameObject g in InRangeTarget)
         {
             if (!g)
             {
-                ll.Add(g);
+                destroyedTargets.Add(g);
             }
         }
-        foreach (GameObject g in ll)
+        foreach (GameObject g in destroyedTargets)
         {
             InRangeTarget.Remove(g);
         }
